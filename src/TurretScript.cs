@@ -43,6 +43,7 @@ public class TurretScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        save = timer;
         timer += Time.deltaTime; // Incrémente le compteur de temps avec le temps écoulé depuis la dernière mise à jour
 
 
@@ -62,7 +63,7 @@ public class TurretScript : MonoBehaviour
             this.transform.rotation = Quaternion.Lerp(this.transform.rotation, Quaternion.AngleAxis(rotZ - 180, Vector3.forward), Time.deltaTime * turretSpeed);
 
 
-            if (timer >= shootingSpeed)
+            if (timer >= shootingSpeed && save < shootingSpeed)
             {
                 startShooting();
             }
